@@ -1,0 +1,27 @@
+using Takina.Core.Models.CoverAndThumbnail;
+
+namespace Takina.Core.Models.BlogPost;
+
+/// <summary>
+/// One post as the catalogue lists it.
+/// </summary>
+public class BlogPostInfoModel
+{
+    public int Id { get; set; }
+
+    public string Title { get; set; }
+
+    public string Summary { get; set; }
+
+    public DateTimeOffset CreateTime { get; set; }
+
+    public DateTimeOffset LastModifiedTime { get; set; }
+
+    public string[] Tags { get; set; }
+
+    public string Category { get; set; }
+
+    public string Author { get; set; }
+
+    public CoverAndThumbnailModel Thumbnail { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace Takina.Core.Models.CoverAndThumbnail;
+
+public enum CoverAndThumbnailType
+{
+    None,
+    Default,
+    Custom
+}

@@ -1,0 +1,25 @@
+using Takina.Core.Models.CoverAndThumbnail;
+
+namespace Takina.Infrastructure.Shared.Dto.PostMeta;
+
+/// <summary>
+/// blog/posts/{id}/meta.json.
+/// </summary>
+public class PostMetaDto
+{
+    public int Id { get; set; }
+
+    public string Title { get; set; }
+
+    public DateTimeOffset CreateTime { get; set; }
+
+    public DateTimeOffset LastModifiedTime { get; set; }
+
+    public string[] Tags { get; set; }
+
+    public string Author { get; set; }
+
+    public string Category { get; set; }
+
+    public CoverAndThumbnailModel Cover { get; set; }
+}
