@@ -65,6 +65,20 @@ public class PostPageTests : SiteContext
     }
 
     [Fact]
+    public void MovingToAnotherPostLeavesNothingOfThePreviousOne()
+    {
+        AddPost(Created, "{\"type\":\"None\"}");
+        var page = Render<Index>(parameters => parameters.Add(p => p.Id, 7));
+        page.WaitForAssertion(() => page.Find("h1.post-title"));
+
+        page.Render(parameters => parameters.Add(p => p.Id, 8));
+
+        page.WaitForAssertion(() => page.Find(".post-card"));
+        Assert.Empty(page.FindAll("h1, .post-content"));
+        Assert.Equal("Blog", Head.Find("title").TextContent);
+    }
+
+    [Fact]
     public void OtherHttpErrorIsRethrown()
     {
         Files.MissingStatus = HttpStatusCode.InternalServerError;

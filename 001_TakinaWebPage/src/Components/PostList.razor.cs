@@ -68,15 +68,12 @@ namespace Takina.WebPage.Components
             // from loading twice.
             if (m_ComponentInitialized)
             {
-                if (m_BlogPostList != null)
+                // Reloads when the requested page differs from the loaded one, or when the last
+                // load failed and left the list null.
+                if (m_BlogPostList?.PageIndex != PageIndex)
                 {
-                    // Reloads only when the requested page differs from the loaded one; a failed
-                    // load leaves the list null and it is never retried here.
-                    if (m_BlogPostList.PageIndex != PageIndex)
-                    {
-                        Console.WriteLine("尝试刷新列表页:" + PageIndex);
-                        await RefreshPostListByPage(PageIndex);
-                    }
+                    Console.WriteLine("尝试刷新列表页:" + PageIndex);
+                    await RefreshPostListByPage(PageIndex);
                 }
             }
         }

@@ -61,14 +61,17 @@ namespace Takina.WebPage.Pages.Post
         #region LifeCycle
 
         /// <summary>
-        /// A 404 from either call is swallowed and leaves the field null, so the page renders
+        /// Runs whenever parameters are set, as the router reuses this page from one post to the
+        /// next. A 404 from either call is swallowed and leaves the field null, so the page renders
         /// without that part instead of failing; any other HTTP error is rethrown.
         /// </summary>
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
-            await base.OnInitializedAsync();
+            await base.OnParametersSetAsync();
             Console.WriteLine("啊啊啊");
             m_IsLoading = true;
+            m_ContentHtml = null;
+            m_Meta = null;
             try
             {
                 // Content is fetched before meta; if the content request 404s, meta is never

@@ -23,7 +23,8 @@ internal class BlogPostService : IBlogPostService
     public async Task<string> GetPostContent(int id)
     {
         var html_file_uri = @$"blog/posts/{id}/index.html";
-        return await m_ServiceProvider.CreateScope().ServiceProvider.GetRequiredService<HttpClient>().GetStringAsync(html_file_uri);
+        using var scope = m_ServiceProvider.CreateScope();
+        return await scope.ServiceProvider.GetRequiredService<HttpClient>().GetStringAsync(html_file_uri);
     }
 
     /// <summary>
@@ -32,7 +33,8 @@ internal class BlogPostService : IBlogPostService
     public async Task<BlogPostMetaModel> GetPostMetaAsync(int id)
     {
         // Resolved from a new scope since this singleton cannot hold a scoped HttpClient.
-        var client = m_ServiceProvider.CreateScope().ServiceProvider.GetRequiredService<HttpClient>();
+        using var scope = m_ServiceProvider.CreateScope();
+        var client = scope.ServiceProvider.GetRequiredService<HttpClient>();
         var post_meta_json_uri = $"blog/posts/{id}/meta.json";
         var postMetaDto = await client.GetFromJsonAsync<PostMetaDto>(post_meta_json_uri, options: PostMetaJsonSerializeDefine.SerializerOptions);
         return new BlogPostMetaModel()

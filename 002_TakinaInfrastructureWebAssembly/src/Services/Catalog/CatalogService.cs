@@ -100,7 +100,8 @@ internal class CatalogService : ICatalogService
         {
             // The HttpClient is resolved from a fresh scope because this service is a singleton
             // and must not capture a scoped client.
-            var client = m_ServiceProvider.CreateScope().ServiceProvider.GetRequiredService<HttpClient>();
+            using var scope = m_ServiceProvider.CreateScope();
+            var client = scope.ServiceProvider.GetRequiredService<HttpClient>();
             m_CatalogData = await client.GetFromJsonAsync<CatalogDataDto>(s_CatalogDataJsonFileUri);
         }
         
@@ -114,7 +115,8 @@ internal class CatalogService : ICatalogService
     {
         if (!m_LoadedCatalogItem.ContainsKey(catalog_index))
         {
-            var client = m_ServiceProvider.CreateScope().ServiceProvider.GetRequiredService<HttpClient>();
+            using var scope = m_ServiceProvider.CreateScope();
+            var client = scope.ServiceProvider.GetRequiredService<HttpClient>();
             var file_uri = $"blog/catalog/catalog_{catalog_index}.json";
             m_LoadedCatalogItem[catalog_index] = await client.GetFromJsonAsync<CatalogItemDto[]>(file_uri, CatalogJsonSerializeDefine.SerializerOptions);
         }
