@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;
-using Saya.Core.Dto.PaginatedList;
 using Saya.Core.PaginatedList;
 using Takina.Core.Extensions;
 using Takina.Core.Models.BlogPost;
@@ -98,7 +97,7 @@ namespace Takina.WebPage.Components
             // means there are no posts at all.
             if (m_BlogPostList.Count < 1)
             {
-                if (m_BlogPostList.ItemCount > 0L)
+                if (m_BlogPostList.ItemCount > 0)
                 {
                     builder.AddMarkupContent(1, "<div class b-rphpc9kcaj>\r\n                    当前页没有数据\r\n                </div>");
                 }
@@ -117,7 +116,7 @@ namespace Takina.WebPage.Components
 
             // Pagination is skipped on empty pages because of the early return above.
             builder.OpenComponent<GeneralPagination>(52);
-            builder.AddAttribute(53, "PaginatedInfo", (IPaginatedInfo)m_BlogPostList);
+            builder.AddAttribute(53, "PaginatedInfo", m_BlogPostList);
             builder.AddAttribute(54, "UrlFormat", PaginationUrlFormat);
             builder.CloseComponent();
         }

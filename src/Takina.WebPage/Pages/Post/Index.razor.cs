@@ -43,7 +43,7 @@ namespace Takina.WebPage.Pages.Post
 
         #endregion
 
-        #region Parameter
+        #region DI
         [Inject]
         public IBlogPostService BlogPostService { set; get; }
 
